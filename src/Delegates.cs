@@ -1,0 +1,3 @@
+public delegate bool ZenmevelToggleChangedDelegate(bool NewValue);
+
+public delegate void GeneralParameterlessQueueItemMethod();

@@ -1,0 +1,22 @@
+public enum KeyBind
+{
+    None,
+    ContextMenu_Open,
+    ContextMenu_GiveResources_ToggleGivingToPlayer1,
+    ContextMenu_GiveResources_ToggleGivingToPlayer2,
+    ContextMenu_GiveResources_ToggleGivingToPlayer3,
+    ContextMenu_GiveResources_ToggleGivingToPlayer4,
+    ContextMenu_GiveResources_ToggleGivingToPlayer5,
+    ContextMenu_GiveResources_ToggleGivingToPlayer6,
+    ContextMenu_GiveResources_ToggleGivingToPlayer7,
+    ContextMenu_GiveResources_ToggleGivingToPlayer8,
+    ContextMenu_GiveResources_IncreaseMetal,
+    ContextMenu_GiveResources_DecreaseMetal,
+    ContextMenu_GiveResources_ExecuteGive,
+    ContextMenu_TopLevel_OpenGiveResourcesContextMenu,
+    ContextMenu_TopLevel_OpenContextMenu_SwitchGalaxyLayout,
+    MultiSelect_Toggle,
+    MultiSelect_Range,
+    PopupID_Hide,
+    MAX,
+}

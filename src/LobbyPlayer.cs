@@ -1,0 +1,55 @@
+using UnityEngine;
+
+/// <summary>
+/// The lobby window: one row of controls for each AI player, [0] for player 8 and [1] for
+/// player 9. It shows while the game is in the lobby.
+/// </summary>
+public class LobbyPlayer : AbstractZenmevelWindow
+{
+    public static LobbyPlayer Instance = new LobbyPlayer();
+
+    public LobbyAIPlayerControlSet[] AIPlayerControlSets = new LobbyAIPlayerControlSet[2];
+
+    private LobbyPlayer()
+        : base(WindowOrderTier.Bottom)
+    {
+        this.AllowsDragging = false;
+        this.Bounds = new Rect(10, 10, 0, 0);
+    }
+
+    protected override void SubclassReinitializeForNewGame()
+    {
+    }
+
+    protected override void SubclassInit()
+    {
+        ToolbarText = Language.Current.GetValue("WindowHeader_Lobby");
+        BeginRow();
+        AIPlayerControlSets[0] = new LobbyAIPlayerControlSet(this, 8);
+        EndRow();
+        BeginRow();
+        AIPlayerControlSets[1] = new LobbyAIPlayerControlSet(this, 9);
+        EndRow();
+        SetFromControls();
+    }
+
+    protected override void SubclassPreShow()
+    {
+        AIPlayerControlSets[0].Initialize(true);
+        AIPlayerControlSets[1].Initialize(false);
+    }
+
+    public override void PerformPreGUILogic()
+    {
+        if (Game.Instance == null || !Game.Instance.InLobby)
+            ShouldBeDrawnNextGUIFrame = false;
+    }
+
+    protected override bool SubclassPreRender()
+    {
+        AIPlayerControlSets[0].UpdatePositionForPreRender();
+        AIPlayerControlSets[1].UpdatePositionForPreRender();
+        SetFromControls();
+        return true;
+    }
+}
