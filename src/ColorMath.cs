@@ -119,9 +119,9 @@ public static class ColorMath
 
     /// <summary>
     /// Layers the source into the destination with its bottom-left corner at X, Y (pixels outside
-    /// the destination are left out). CopyOver blends the source over the destination by the
-    /// source's alpha; Diffuse multiplies the destination by the source, blended by the source's
-    /// alpha; CopyOverColorMask blends the source's shape in MaskColor over the destination.
+    /// the destination are left out). CopyOver lays the source over the destination by the
+    /// source's alpha (a half-clear pixel on a clear one keeps its colour); Diffuse multiplies
+    /// the destination by the source, blended by the source's alpha; CopyOverColorMask blends the source's shape in MaskColor over the destination.
     /// </summary>
     public static void LayerTextureIntoTexture(Texture2D Source, Texture2D Destination, TextureLayerType LayerType, float Unused, bool Apply, int X, int Y, Color MaskColor, bool IsNonSim)
     {
@@ -150,9 +150,9 @@ public static class ColorMath
                         top = s;
                         break;
                 }
-                float k = s.a;
-                Destination.SetPixel(dx, dy, new Color(d.r + (top.r - d.r) * k, d.g + (top.g - d.g) * k, d.b + (top.b - d.b) * k,
-                    LayerType == TextureLayerType.Diffuse ? d.a : d.a + (1f - d.a) * k));
+                float a = LayerType == TextureLayerType.Diffuse ? d.a : d.a + (1f - d.a) * s.a;
+                float k = LayerType == TextureLayerType.Diffuse ? s.a : a > 0f ? s.a / a : 0f;
+                Destination.SetPixel(dx, dy, new Color(d.r + (top.r - d.r) * k, d.g + (top.g - d.g) * k, d.b + (top.b - d.b) * k, a));
             }
         }
         if (Apply)
