@@ -121,7 +121,8 @@ public static class ColorMath
     /// Layers the source into the destination with its bottom-left corner at X, Y (pixels outside
     /// the destination are left out). CopyOver lays the source over the destination by the
     /// source's alpha (a half-clear pixel on a clear one keeps its colour); Diffuse multiplies
-    /// the destination by the source, blended by the source's alpha; CopyOverColorMask blends the source's shape in MaskColor over the destination.
+    /// the destination by the source, blended by the source's alpha; CopyOverColorMask lays the
+    /// source's shape in MaskColor over the destination.
     /// </summary>
     public static void LayerTextureIntoTexture(Texture2D Source, Texture2D Destination, TextureLayerType LayerType, float Unused, bool Apply, int X, int Y, Color MaskColor, bool IsNonSim)
     {
