@@ -7,6 +7,7 @@ public enum ForegroundObjectType
     EnemyAttacker1 = 1,
     OrbitalCommandStationHome = 2,
     SpaceMine = 3,
+    ResistanceFighter = 4,
     MiningGolem = 562,
     RebelColony = 566,
 }

@@ -54,6 +54,9 @@ public partial class Player
         this.Color = AvailableColors[Number % AvailableColors.Count];
         for (int i = 0; i < 58; i++)
             AIBuyCategoriesBase.Add(new Buy());
+        // The AI's buy categories are empty but for the two the spawns read: 56 marauders, 57 resistance.
+        AIBuyCategoriesBase[56].SubTypes.Add(ForegroundObjectType.EnemyAttacker1);
+        AIBuyCategoriesBase[57].SubTypes.Add(ForegroundObjectType.ResistanceFighter);
         if (Number >= 8)
         {
             Type = PlayerType.AI;
