@@ -179,7 +179,7 @@ public class JournalEntry {
 
 					tempJournalBuildingBuffer.Add( Language.CurrentJournalStrings.GetValue( TextLocaPrefix + "_Prefix" ) );
 
-					RelevantScenarioGameSecond = OffroadScenarioLogic.Instance.GetGameSecondOfConclusionOfScenarioType( OffroadScenarioType.HumanMinersAndZenithRefugeesAndGraySpireVsHumanMaraudersAndNeinzulAstrids );
+					RelevantScenarioGameSecond = OffroadScenarioLogic.Instance.GetGameSecondOfConclusionOfScenarioType( OffroadScenarioType.BrawlRoyale );
 					//We want to add the contextual details about the connecting storylines
 					tempJournalBuildingBuffer.Add( "\n\n" );
 					if ( OffroadScenarioLogic.Instance.GetNumberOfScenariosOfTypeCompletedSuccessfully( OffroadScenarioType.HumanMinersVsHumanMarauders ) > 0 &&

@@ -38,7 +38,8 @@ public class OffroadScenarioLogic
     }
 
     /// <summary>
-    /// Only scenarios concluded by the given game second count.
+    /// Only scenarios concluded by the given game second count. A record concluded at -1 has not
+    /// concluded yet.
     /// </summary>
     public int GetNumberOfScenariosOfTypeCompletedSuccessfully(OffroadScenarioType Type, int ConcludedByGameSecond)
     {
@@ -53,7 +54,7 @@ public class OffroadScenarioLogic
     {
         int count = 0;
         foreach (ScenarioResult result in results)
-            if (result.Type == Type && !result.WasSuccessful)
+            if (result.Type == Type && !result.WasSuccessful && result.GameSecondConcluded >= 0)
                 count++;
         return count;
     }
@@ -91,7 +92,7 @@ public class OffroadScenarioLogic
         int modifier = 0;
         foreach (ScenarioResult result in results)
         {
-            if (result.GameSecondConcluded >= BeforeGameSecond)
+            if (result.GameSecondConcluded < 0 || result.GameSecondConcluded >= BeforeGameSecond)
                 continue;
             string name = result.Type.ToString();
             int vs = name.IndexOf("Vs");
