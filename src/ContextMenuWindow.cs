@@ -4,8 +4,8 @@ using UnityEngine;
 /// <summary>
 /// Shows the open context menu set's items at the mouse. The ContextMenu_Open bind opens the
 /// top-level set in a running game. Choosing a key bind item fires its bind; a switch item opens
-/// its set or closes the menu. Fired binds act the same as held keys: the give-resources binds
-/// toggle a player, change the amount and give.
+/// its set or closes the menu. A key pressed for a bind of the open set's items fires it the same
+/// way: the give-resources binds toggle a player, change the amount and give.
 /// </summary>
 public class ContextMenuWindow : AbstractZenmevelWindow
 {
@@ -15,7 +15,7 @@ public class ContextMenuWindow : AbstractZenmevelWindow
 
     public ContextMenuItemSet<ContextMenuItem> OpenSet;
     private readonly List<ZenmevelButton> itemButtons = new List<ZenmevelButton>();
-    private bool wasOpenBindHeld;
+    private readonly bool[] wasHeld = new bool[(int)KeyBind.MAX];
 
     private ContextMenuWindow()
         : base(WindowOrderTier.Normal)
@@ -26,6 +26,8 @@ public class ContextMenuWindow : AbstractZenmevelWindow
     protected override void SubclassReinitializeForNewGame()
     {
         Open(null);
+        GiveResourcesContextMenuItemSet.Instance.IsIndicated_ByPlayerOrdinal = new bool[8];
+        GiveResourcesContextMenuItemSet.Instance.AmountOfMetalToGive = 0;
     }
 
     protected override void SubclassInit()
@@ -87,10 +89,19 @@ public class ContextMenuWindow : AbstractZenmevelWindow
 
     public override void PerformPreGUILogic()
     {
-        bool openHeld = Game.Instance.ActiveKeyBinds[(int)KeyBind.ContextMenu_Open];
-        if (openHeld && !wasOpenBindHeld && Game.Instance.RunStatus == RunStatus.Running && !Game.Instance.InLobby)
+        bool[] held = Game.Instance.ActiveKeyBinds;
+        if (held[(int)KeyBind.ContextMenu_Open] && !wasHeld[(int)KeyBind.ContextMenu_Open] && Game.Instance.RunStatus == RunStatus.Running && !Game.Instance.InLobby)
             Open(OpenSet == null ? TopLevelContextMenuItemSet.Instance : null);
-        wasOpenBindHeld = openHeld;
+        else if (OpenSet != null)
+            foreach (ContextMenuItem item in OpenSet.MenuItems.ToArray())
+            {
+                KeyBindContextMenuItem keyItem = item as KeyBindContextMenuItem;
+                if (keyItem != null && held[(int)keyItem.Bind] && !wasHeld[(int)keyItem.Bind])
+                    FireBind(keyItem.Bind);
+                if (keyItem != null && held[(int)keyItem.SecondBind] && !wasHeld[(int)keyItem.SecondBind])
+                    FireBind(keyItem.SecondBind);
+            }
+        held.CopyTo(wasHeld, 0);
         if (OpenSet == null)
             return;
         OpenSet.Refresh(false);

@@ -33,10 +33,22 @@ public class LobbyPlayer : AbstractZenmevelWindow
         SetFromControls();
     }
 
+    /// <summary>
+    /// Each row starts from its player's current values.
+    /// </summary>
     protected override void SubclassPreShow()
     {
-        AIPlayerControlSets[0].Initialize(true);
-        AIPlayerControlSets[1].Initialize(false);
+        for (int i = 0; i < AIPlayerControlSets.Length; i++)
+        {
+            LobbyAIPlayerControlSet set = AIPlayerControlSets[i];
+            Player player = Game.Instance.players[set.PlayerNumber];
+            set.PlayerAITypeSelect.SetSelectedItem(AITypeData.Dictionary[(int)player.AITypeData.AITypes[0]]);
+            set.PlayerSecondaryAITypeSelect.SetSelectedItem(player.AITypeData.AITypes.Count > 1 ? AITypeData.Dictionary[(int)player.AITypeData.AITypes[1]] : null);
+            set.Initialize(i == 0);
+            set.PlayerAIDifficultySelect.SetSelectedItem(player.AIDifficulty);
+            set.PlayerColorSelect.SetSelectedItem(player.Color);
+            set.PlayerHandicapSelect.SetSelectedItem(player.HandicapInteger);
+        }
     }
 
     public override void PerformPreGUILogic()
