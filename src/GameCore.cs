@@ -82,6 +82,7 @@ public partial class Game
     public Game()
     {
         GameSettings = GameSettings.Load(Configuration.DataDirectory + "Settings.txt");
+        DebugOutputOn = GameSettings.DebugOutputOn;
         for (int i = 0; i < 10; i++)
             players.Add(new Player(i));
     }

@@ -9,6 +9,7 @@ public class GameSettings
     public bool OnlyDoDirectDraws;
     public bool LastShowSaveLoadByDate;
     public bool ShowFPSInChatLog;
+    public bool DebugOutputOn;
 
     public static GameSettings Load(string Path)
     {
@@ -26,6 +27,7 @@ public class GameSettings
                 case "OnlyDoDirectDraws": settings.OnlyDoDirectDraws = value; break;
                 case "LastShowSaveLoadByDate": settings.LastShowSaveLoadByDate = value; break;
                 case "ShowFPSInChatLog": settings.ShowFPSInChatLog = value; break;
+                case "DebugOutputOn": settings.DebugOutputOn = value; break;
             }
         }
         return settings;

@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// The bar at the top left that shows the local player's metal and the game clock; the alerts
-/// window is placed under it.
+/// The bar at the top left that shows the local player's metal, the game clock and the planet in
+/// view; the alerts window is placed under it.
 /// </summary>
 public class ResourceWindow : AbstractZenmevelWindow
 {
@@ -38,7 +38,8 @@ public class ResourceWindow : AbstractZenmevelWindow
     protected override bool SubclassPreRender()
     {
         label.Text = Language.Current.GetValue("Metal") + ": " + Game.Instance.GetLocalPlayer(GetLocalPlayerCallType.WhichPlayerIsThisProcessShowingTheUIFor).Metal
-            + "   " + Game.Instance.GameSecondDisplay.ToMinutesString();
+            + "   " + Game.Instance.GameSecondDisplay.ToMinutesString()
+            + (Game.Instance.LocalCurrentPlanetNonSim != null ? "   " + Game.Instance.LocalCurrentPlanetNonSim.Name : "");
         return true;
     }
 }
