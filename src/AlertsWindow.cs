@@ -26,8 +26,6 @@ public class AlertsWindow : AbstractZenmevelWindow
     }
     protected override void SubclassReinitializeForNewGame()
     {
-        this.lastMaxWidthGameSecond = 0;
-        System.Array.Clear(this.lastMaxWidths, 0, this.lastMaxWidths.Length);
     }
     protected override void SubclassInit()
     {

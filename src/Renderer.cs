@@ -22,6 +22,7 @@ public static class DelayedRenderer
     public static int Indirect_RendererCount;
     public static int Direct_RendererCount;
     public static int Direct_MaterialSetCount;
+    public static int Direct_TextCount;
 
     private static Material Make(string Kind, int ID, Texture2D Texture, bool IsDirect)
     {
@@ -55,6 +56,8 @@ public static class DelayedRenderer
         LastIndirect_RendererCount = Indirect_RendererCount;
         LastDirect_RendererCount = Direct_RendererCount;
         LastDirect_MaterialSetCount = Direct_MaterialSetCount;
+        LastDirect_TextCount = Direct_TextCount;
+        Direct_TextCount = 0;
         Indirect_RendererCount = 0;
         Direct_RendererCount = 0;
         Direct_MaterialSetCount = 0;

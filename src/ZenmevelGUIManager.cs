@@ -3,8 +3,9 @@ using UnityEngine;
 
 /// <summary>
 /// Holds the windows and runs them each GUI frame: every window's PerformPreGUILogic, then the
-/// windows that should be drawn, top tier first so a popup gets a click before what lies under it,
-/// then the tooltip gathered during the frame.
+/// windows that should be drawn, top tier first so a popup gets a click before what lies under it
+/// (and the lobby before the load menu, so its open lists do), then the tooltip gathered during
+/// the frame.
 /// </summary>
 public class ZenmevelGUIManager
 {
@@ -27,12 +28,11 @@ public class ZenmevelGUIManager
         Windows.Add(InGameStatsWindow.Instance);
         Windows.Add(BuyTypeDetailWindow.Instance);
         Windows.Add(PerPlayerControlsWindow.Instance);
-        Windows.Add(LoadGameMenu.Instance);
         Windows.Add(LobbyPlayer.Instance);
+        Windows.Add(LoadGameMenu.Instance);
         Windows.Add(ResourceWindow.Instance);
         Windows.Add(AlertsWindow.Instance);
         Windows.Add(MessagesWindow.Instance);
-        Windows.Sort((a, b) => b.OrderTier.CompareTo(a.OrderTier));
         foreach (AbstractZenmevelWindow window in Windows)
             window.Initialize();
     }
@@ -91,6 +91,7 @@ public class ZenmevelGUIManager
 
     public void DrawTextViaRenderer(Rect Bounds, string Text, FontType Font, bool CenterHorizontally, bool CenterVertically)
     {
+        DelayedRenderer.Direct_TextCount++;
         GUI.Label(Bounds, Text);
     }
 

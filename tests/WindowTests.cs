@@ -75,13 +75,12 @@ public class WindowTests
     public void AlertWidthKeepsTheWidestOfTheLast12SecondsAndHeightCapsAt16Items()
     {
         TestGame.Start();
-        Game.Instance.DoLoadGame(TestGame.WriteSave("earlier", "GameSecond|5000", "Planet|0|Home|0|"));
-        TestGame.Frames(1);
-        List<string> lines = new List<string> { "GameSecond|100", "Planet|0|Home|0||1", "Journal|0|50|0|1" };
+        List<string> lines = new List<string> { "GameSecond|100000", "Planet|0|Home|0||1", "Journal|0|50|0|1" };
         for (int i = 0; i < 20; i++)
-            lines.Add("Wave|0|0|8|700|" + (10 + i));
+            lines.Add("Wave|0|0|8|100700|" + (10 + i));
         Game.Instance.DoLoadGame(TestGame.WriteSave("many", lines.ToArray()));
-        TestGame.Frames(1);
+        // Twelve game seconds fill the width history with this game's widths only.
+        TestGame.Frames(12);
         float wide = At("Trial").width;
         Assert.Equal(14, Count("ships arriving"));
         Assert.Equal(60 + 16 * 16 - 16, At("[v]").y);
