@@ -1,17 +1,30 @@
+using System;
+using System.IO;
 using Xunit;
 
 public class StartTests
 {
     [Fact]
-    public void StartScreenShowsLobbyAndLoadMenu()
+    public void HostShowsTheStartScreen()
     {
         TestGame.Start();
-        TestGame.Frames(5);
+        StringWriter output = new StringWriter();
+        Console.SetIn(new StringReader("frames 5\nscreen\nquit\n"));
+        Console.SetOut(output);
+        try
+        {
+            Program.Main();
+        }
+        finally
+        {
+            Console.SetOut(new StreamWriter(Console.OpenStandardOutput()) { AutoFlush = true });
+        }
 
         Assert.Equal(RunStatus.GameStart, Game.Instance.RunStatus);
         Assert.True(Game.Instance.InLobby);
-        Assert.NotNull(TestGame.Find("Lobby"));
-        Assert.NotNull(TestGame.Find("Load Game"));
+        Assert.Contains(") Lobby", output.ToString());
+        Assert.Contains(") Load Game", output.ToString());
+        Assert.Contains("[Basic Plus]", output.ToString());
     }
 
     [Fact]
