@@ -32,11 +32,6 @@ public static class ColorMath
 
     private static int ToByte(float Value)
     {
-        return Mathf255(Value);
-    }
-
-    private static int Mathf255(float Value)
-    {
         int result = (int)System.Math.Round(Value * 255f);
         return result < 0 ? 0 : result > 255 ? 255 : result;
     }
