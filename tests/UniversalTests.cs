@@ -17,7 +17,7 @@ public class UniversalTests
         Assert.Equal(-3, ((FInt)(-7) / two).IntValue);
         Assert.Equal(14, (seven * two).IntValue);
         Assert.Equal(150, ((FInt)3 / (FInt)2 * 100).IntValue);
-        Assert.True(two <= seven && seven >= two && two <= two);
+        Assert.True(two <= seven && seven >= two && two <= (FInt)2);
         Assert.False(seven <= two);
     }
 
