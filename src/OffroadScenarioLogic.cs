@@ -64,11 +64,7 @@ public class OffroadScenarioLogic
     /// </summary>
     public int GetGameSecondOfConclusionOfScenarioType(OffroadScenarioType Type)
     {
-        int second = -1;
-        foreach (ScenarioResult result in results)
-            if (result.Type == Type && result.GameSecondConcluded > second)
-                second = result.GameSecondConcluded;
-        return second;
+        return GetLatestGameSecond(Type, true);
     }
 
     /// <summary>
@@ -76,10 +72,18 @@ public class OffroadScenarioLogic
     /// </summary>
     public int GetGameSecondOfStartingOfScenarioType(OffroadScenarioType Type)
     {
+        return GetLatestGameSecond(Type, false);
+    }
+
+    private int GetLatestGameSecond(OffroadScenarioType Type, bool OfConclusion)
+    {
         int second = -1;
         foreach (ScenarioResult result in results)
-            if (result.Type == Type && result.GameSecondStarted > second)
-                second = result.GameSecondStarted;
+        {
+            int resultSecond = OfConclusion ? result.GameSecondConcluded : result.GameSecondStarted;
+            if (result.Type == Type && resultSecond > second)
+                second = resultSecond;
+        }
         return second;
     }
 
