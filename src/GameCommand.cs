@@ -49,6 +49,10 @@ public class GameCommand
                 fg.Y = Y;
                 fg.ExistedSinceGameSecond = game.GameSecond;
                 planet.Objects.Add(fg);
+                if (prototype.Immutable.Type == ForegroundObjectType.MiningGolem)
+                    planet.FgMiningGolems.Add(fg);
+                else if (prototype.Immutable.Type == ForegroundObjectType.RebelColony)
+                    planet.FgRebellingColonies.Add(fg);
                 break;
             case GameCommandType.GiveMetal:
                 // Value is the amount, PlayerNumber the giver and Extra the receiver.

@@ -175,6 +175,8 @@ public partial class Game
         }
         foreach (GameCommand command in commands)
             command.Execute();
+        // Emerged waves leave the list; this stand-in adds no ships for them.
+        InboundWaves.RemoveAll(wave => wave.GameSecondToEmerge <= GameSecond);
         return false;
     }
 
@@ -283,6 +285,8 @@ public partial class Game
             wave.PlayerNumber = Convert.ToInt32(f[3]);
             wave.GameSecondToEmerge = Convert.ToInt32(f[4]);
             wave.TotalShipsInWave = Convert.ToInt32(f[5]);
+            if (f.Length > 6)
+                wave.WaveSingleFleetShipType = (ForegroundObjectType)Enum.Parse(typeof(ForegroundObjectType), f[6]);
             InboundWaves.Add(wave);
         }
         lastProcessingTimeByPlanet = new long[planets.Count];

@@ -49,6 +49,7 @@ public class CoreTests
         ForegroundObject golem = game.planets[5].Objects.Single();
         Assert.Equal(ForegroundObjectType.MiningGolem, golem.UnitData.Immutable.Type);
         Assert.Equal(8, golem.UnitData.Player.Number);
+        Assert.NotNull(TestGame.Find("Mining golem at P5 explodes in 5:00"));
         Assert.Equal(ForegroundObjectType.RebelColony, game.planets[6].Objects.Single().UnitData.Immutable.Type);
         Assert.Equal(0, game.planets[6].Objects.Single().UnitData.Player.Number);
         Assert.Equal(Enumerable.Range(first + 1, 7), AllObjects().Select(fg => fg.ObjectNumber).OrderBy(n => n));

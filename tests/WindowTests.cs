@@ -22,8 +22,7 @@ public class WindowTests
     {
         TestGame.Start();
         Game.Instance.DoLoadGame(TestGame.WriteSave("waves", "GameSecond|100", "Planet|0|Home|0|1|1", "Planet|1|Far|8|0,2",
-            "Planet|2|Mid|8|1|1", "Player|8|AI|Foe", "Wave|0|1|8|160|12", "Wave|2|1|8|130|5", "Wave|1|2|8|140|7", "Journal|0|50|1|1"));
-        Game.Instance.InboundWaves[1].WaveSingleFleetShipType = ForegroundObjectType.EnemyAttacker1;
+            "Planet|2|Mid|8|1|1", "Player|8|AI|Foe", "Wave|0|1|8|160|12", "Wave|2|1|8|130|5|EnemyAttacker1", "Wave|1|2|8|140|7", "Journal|0|50|1|1"));
         TestGame.Frames(1);
 
         Assert.True(At("Trial time remaining").y > ResourceWindow.Instance.Bounds.yMax);
@@ -69,6 +68,8 @@ public class WindowTests
         Assert.Null(TestGame.Find("3 ships"));
         TestGame.Frames(1);
         Assert.NotNull(TestGame.Find("3 ships"));
+        TestGame.Frames(98);
+        Assert.Null(TestGame.Find("3 ships"));
     }
 
     [Fact]
