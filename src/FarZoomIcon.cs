@@ -20,13 +20,13 @@ public class FarZoomIcon {
 	
 	private static Dictionary<string, FarZoomIcon> farZoomIconsByName = new Dictionary<string, FarZoomIcon>();
 	public static FarZoomIcon GetFarZoomIcon( Color IconColor, IGameImage BorderImage, IGameImage IconImage, IGameImage OverlayImage, int OverlayImageYOffset ) {
-		// The key packs the colour, the three image IDs (-1 for null) and any positive overlay
-		// offset, so equal inputs share one instance and its textures. An offset of 0 or less adds
-		// nothing to the key.
+		// The key packs the colour, the three image IDs (-1 for null) and any non-zero overlay
+		// offset, so equal inputs share one instance and its textures. An offset of 0 adds nothing
+		// to the key.
 		string key = ColorMath.SerializeToInt( IconColor ) + "," +
 			( BorderImage == null ? -1 : BorderImage.ID ) + "," +
 			( IconImage == null ? -1 : IconImage.ID ) + "," +
-			( OverlayImage == null ? -1 : OverlayImage.ID ) + ( OverlayImageYOffset > 0 ? "," + OverlayImageYOffset : "" );
+			( OverlayImage == null ? -1 : OverlayImage.ID ) + ( OverlayImageYOffset != 0 ? "," + OverlayImageYOffset : "" );
 		
 		if (farZoomIconsByName.ContainsKey(key) ) {
 			return farZoomIconsByName[key];
@@ -67,12 +67,11 @@ public class FarZoomIcon {
 	}
 
 	private bool Combine(BorderColor Border) {
-		// BorderImage is dereferenced with no null check here, unlike the later null checks in
-		// CombineInner.
-		bool AllImagesAreReady = IconImage.IsTextureReady && ( BorderImage.IsTextureReady || BorderImage.HasFailedToLoad ) && ( OverlayImage == null || OverlayImage.IsTextureReady || OverlayImage.HasFailedToLoad );
+		bool AllImagesAreReady = IconImage.IsTextureReady && ( BorderImage == null || BorderImage.IsTextureReady || BorderImage.HasFailedToLoad ) && ( OverlayImage == null || OverlayImage.IsTextureReady || OverlayImage.HasFailedToLoad );
 		if ( !AllImagesAreReady ) {
 			IconImage.CheckIfNeedsToLoad();
-			BorderImage.CheckIfNeedsToLoad();
+			if ( BorderImage != null )
+				BorderImage.CheckIfNeedsToLoad();
 			if ( OverlayImage != null )
 				OverlayImage.CheckIfNeedsToLoad();
 			return false;
@@ -130,7 +129,7 @@ public class FarZoomIcon {
 		if ( BorderImage != null && this.BorderImage.GetTexture() != null )
 			ColorMath.LayerTextureIntoTexture(this.BorderImage.GetTexture(), this.indexTexture, TextureLayerType.CopyOverColorMask, 0f, true, OffsetX, YFromBottom, ColorMath.GetColorFromBorderColor(BorderColor), false );
 
-		if ( OverlayImage != null ) {
+		if ( OverlayImage != null && OverlayImage.GetTexture() != null ) {
 			ColorMath.LayerTextureIntoTexture( this.OverlayImage.GetTexture(), this.indexTexture, TextureLayerType.CopyOver, 0f, true,
 				OffsetX + this.IconImage.GetTexture().width / 2 - OverlayImage.GetTexture().width / 2,
 				this.OverlayImageYOffset + ( OverlayImage.SpriteWidth == 8 ? 2 : 0 ) + YFromBottom, false );
@@ -140,10 +139,11 @@ public class FarZoomIcon {
 	}
 
 	private bool CombineForGUI(BorderColor BorderColor) {
-		bool AllImagesAreReady = IconImage.IsTextureReady && ( BorderImage.IsTextureReady || BorderImage.HasFailedToLoad ) && ( OverlayImage == null || OverlayImage.IsTextureReady || OverlayImage.HasFailedToLoad );
+		bool AllImagesAreReady = IconImage.IsTextureReady && ( BorderImage == null || BorderImage.IsTextureReady || BorderImage.HasFailedToLoad ) && ( OverlayImage == null || OverlayImage.IsTextureReady || OverlayImage.HasFailedToLoad );
 		if ( !AllImagesAreReady ) {
 			IconImage.CheckIfNeedsToLoad();
-			BorderImage.CheckIfNeedsToLoad();
+			if ( BorderImage != null )
+				BorderImage.CheckIfNeedsToLoad();
 			if ( OverlayImage != null )
 				OverlayImage.CheckIfNeedsToLoad();
 			return false;
@@ -165,7 +165,7 @@ public class FarZoomIcon {
 				ColorMath.LayerTextureIntoTexture( this.BorderImage.GetTexture(), texture, TextureLayerType.CopyOverColorMask, 0f, true,
 					ColorMath.GetColorFromBorderColor( BorderColor ), false );
 
-			if (OverlayImage != null) {
+			if (OverlayImage != null && OverlayImage.GetTexture() != null) {
 				ColorMath.LayerTextureIntoTexture( this.OverlayImage.GetTexture(), texture, TextureLayerType.CopyOver, 0f, true,
 					this.IconImage.GetTexture().width / 2 - OverlayImage.GetTexture().width / 2,
 					this.OverlayImageYOffset + ( OverlayImage.SpriteWidth == 8 ? 2 : 0 ), false );

@@ -368,8 +368,9 @@ public class LobbyAIPlayerControlSet
 			PlayerHandicapSelect.childBounds.y = this.PlayerAITypeSelect.childBounds.y;
 		}
 		this.PlayerSecondaryAITypeSelect.IsVisible = idSplittingIsOn;
-		// The secondary select is enabled only when it is visible and this machine is the host.
-		this.PlayerSecondaryAITypeSelect.IsEnabled = this.PlayerSecondaryAITypeSelect.IsVisible ? Game.Instance.IsGameHostNonSim : false;
+		// The secondary select is enabled only when it is visible, this machine is the host and
+		// the AI type is not locked.
+		this.PlayerSecondaryAITypeSelect.IsEnabled = this.PlayerSecondaryAITypeSelect.IsVisible ? Game.Instance.IsGameHostNonSim && this.Accessibility_AIType == LobbySettingAccessibility.Normal : false;
 		this.PlayerSecondaryAITypeSelect.childBounds.x = PlayerAITypeSelect.childBounds.x;
 		// The secondary select always sits 2 pixels below the primary select, so the primary must
 		// be placed first.

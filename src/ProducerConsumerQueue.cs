@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Threading;
 
@@ -66,11 +67,10 @@ public class ProducerConsumerQueue
     {
         List<GeneralParameterlessQueueItem> tasksGeneral = null;
 
-        // A one millisecond timeout keeps producers from stalling. If the lock is busy, the
-        // exception is swallowed, tasksGeneral stays null and the task is dropped.
+        // A producer waits for the lock while the consumer runs tasks, so no task is dropped.
         try
         {
-            tasksGeneral = AcquireTasksGeneral(true, 1);
+            tasksGeneral = AcquireTasksGeneral(true, Timeout.Infinite);
         }
         catch
         {
@@ -93,7 +93,7 @@ public class ProducerConsumerQueue
 
         try
         {
-            tasksCommands = AcquireTasksCommands(true, 1);
+            tasksCommands = AcquireTasksCommands(true, Timeout.Infinite);
         }
         catch
         {
@@ -127,18 +127,25 @@ public class ProducerConsumerQueue
         if (tasksGeneral != null)
         {
             GeneralParameterlessQueueItem task;
+            int i = 0;
 
-            for (int i = 0; i < tasksGeneral.Count; i++)
+            try
             {
-                task = tasksGeneral[i];
-                // Tasks run while the writer lock is held, so each one runs on the calling thread
-                // and producers that try to enqueue meanwhile lose their task.
-                task.Execute();
+                for (; i < tasksGeneral.Count; i++)
+                {
+                    task = tasksGeneral[i];
+                    // Tasks run while the writer lock is held, so each one runs on the calling thread
+                    // and producers that try to enqueue meanwhile wait for it.
+                    task.Execute();
+                }
             }
-
-            // Clearing under the lock that ran the tasks means only executed tasks are removed.
-            tasksGeneral.Clear();
-            ReleaseTasksGeneral(true);
+            finally
+            {
+                // Removing under the lock that ran the tasks means only executed tasks are removed,
+                // a task that threw among them; the lock is released even then.
+                tasksGeneral.RemoveRange(0, Math.Min(i + 1, tasksGeneral.Count));
+                ReleaseTasksGeneral(true);
+            }
         }
     }
 
@@ -160,15 +167,21 @@ public class ProducerConsumerQueue
         if (tasksCommands != null)
         {
             RequestAICommandsQueueItem task;
+            int i = 0;
 
-            for (int i = 0; i < tasksCommands.Count; i++)
+            try
             {
-                task = tasksCommands[i];
-                task.Execute();
+                for (; i < tasksCommands.Count; i++)
+                {
+                    task = tasksCommands[i];
+                    task.Execute();
+                }
             }
-
-            tasksCommands.Clear();
-            ReleaseTasksCommands(true);
+            finally
+            {
+                tasksCommands.RemoveRange(0, Math.Min(i + 1, tasksCommands.Count));
+                ReleaseTasksCommands(true);
+            }
         }
     }
 }

@@ -68,8 +68,8 @@ public struct ZenmevelGUIContent
     }
 
     /// <summary>
-    /// Cache of tinted masks, keyed by source texture, then color, then side length; entries are
-    /// never removed.
+    /// Cache of tinted masks scaled to a square of the side length, keyed by source texture, then
+    /// color, then side length; entries are never removed.
     /// </summary>
     private static readonly Dictionary<Texture2D, Dictionary<Color, Dictionary<int, Texture2D>>> texturesByColorAndSideLength = new Dictionary<Texture2D, Dictionary<Color, Dictionary<int, Texture2D>>>();
 
@@ -87,7 +87,15 @@ public struct ZenmevelGUIContent
         Dictionary<int, Texture2D> bySideLength = byColor[Color];
 
         if (!bySideLength.ContainsKey(SideLength))
-            bySideLength[SideLength] = ColorMath.CreateTextureColorMask(Original, ColorMath.FromAlphaAndColor(Color, 0.4f), true);
+        {
+            Texture2D mask = ColorMath.CreateTextureColorMask(Original, ColorMath.FromAlphaAndColor(Color, 0.4f), true);
+            Texture2D sized = new Texture2D(SideLength, SideLength);
+            for (int y = 0; y < SideLength; y++)
+                for (int x = 0; x < SideLength; x++)
+                    sized.SetPixel(x, y, mask.GetPixel(x * mask.width / SideLength, y * mask.height / SideLength));
+            sized.Apply();
+            bySideLength[SideLength] = sized;
+        }
 
         return bySideLength[SideLength];
     }

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -169,24 +170,35 @@ public class CoreTests
     {
         Game game = LoadGalaxy(2);
         int ran = 0, lateRan = 0;
+        Thread other = null;
         game.TaskQueue.EnqueueGeneralTask(GeneralParameterlessQueueItem.Create(delegate
         {
             ran++;
-            // Another thread cannot get the busy lock, so its task is dropped.
-            Thread other = new Thread(() => game.TaskQueue.EnqueueGeneralTask(GeneralParameterlessQueueItem.Create(() => lateRan++)));
+            // Another thread enqueues while the lock is busy: it waits, and its task runs next cycle.
+            other = new Thread(() => game.TaskQueue.EnqueueGeneralTask(GeneralParameterlessQueueItem.Create(() => lateRan++)));
             other.Start();
-            other.Join();
+            Thread.Sleep(50);
         }));
         GameCommand command = GameCommand.Create(GameCommandType.AIBuyShip, true);
         command.Fill(-1, (int)ForegroundObjectType.SpaceMine, 8, 1, 0, 0, -97);
         game.TaskQueue.EnqueueCommandsTask(RequestAICommandsQueueItem.Create(new[] { command }));
         Assert.Equal(0, ran);
 
-        TestGame.Frames(2);
+        TestGame.Frames(1);
+        other.Join();
 
         Assert.Equal(1, ran);
         Assert.Equal(0, lateRan);
         Assert.Single(game.planets[1].Objects);
+        TestGame.Frames(1);
+        Assert.Equal(1, lateRan);
+
+        // A task that throws is removed with the lock released; the task after it runs next cycle.
+        game.TaskQueue.EnqueueGeneralTask(GeneralParameterlessQueueItem.Create(() => throw new InvalidOperationException()));
+        game.TaskQueue.EnqueueGeneralTask(GeneralParameterlessQueueItem.Create(() => ran++));
+        Assert.Throws<InvalidOperationException>(() => TestGame.Frames(1));
+        TestGame.Frames(1);
+        Assert.Equal(2, ran);
     }
 
     [Fact]

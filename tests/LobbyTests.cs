@@ -67,5 +67,12 @@ public class LobbyTests
         Game.Instance.Options.EnabledExpansions[ExpansionIndex.Option_IDSplittingAndStealing] = true;
         row.HandleChangeToAIPlayer();
         Assert.Equal(new List<AIType> { AIType.Random, AIType.Raid }, player.AITypeData.AITypes);
+
+        // A preset lock on the type keeps the secondary select shut through the frames.
+        row.Accessibility_AIType = LobbySettingAccessibility.ShowButLock;
+        TestGame.Frames(1);
+        Pick("Raid");
+        Assert.Null(TestGame.Find("Turtle"));
+        row.Accessibility_AIType = LobbySettingAccessibility.Normal;
     }
 }

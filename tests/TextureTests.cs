@@ -64,12 +64,12 @@ public class TextureTests
     }
 
     [Fact]
-    public void FarZoomIconCacheKeyUsesColourImagesAndPositiveOffsetOnly()
+    public void FarZoomIconCacheKeyUsesColourImagesAndNonZeroOffsetOnly()
     {
         GameImage border = Border(), image = Icon(), overlay = Icon();
         FarZoomIcon icon = FarZoomIcon.GetFarZoomIcon(Orange, border, image, overlay, 0);
 
-        Assert.Same(icon, FarZoomIcon.GetFarZoomIcon(Orange, border, image, overlay, -3));
+        Assert.NotSame(icon, FarZoomIcon.GetFarZoomIcon(Orange, border, image, overlay, -3));
         Assert.NotSame(icon, FarZoomIcon.GetFarZoomIcon(Orange, border, image, overlay, 2));
         Assert.NotSame(icon, FarZoomIcon.GetFarZoomIcon(ColorMath.Red, border, image, overlay, 0));
         Assert.NotSame(icon, FarZoomIcon.GetFarZoomIcon(Orange, Border(), image, overlay, 0));
@@ -96,6 +96,33 @@ public class TextureTests
         Assert.EndsWith("RGBA(0.5, 0.5, 0.5, 0.392)", draws.Last());
         icon.Render(Game.Instance.renderer, 0, 0, BorderColor.AI1, 255, 0f, grey, DrawLayer.Foreground);
         Assert.EndsWith("RGBA(0.5, 0.5, 0.5, 1)", draws.Last());
+    }
+
+    // An image whose file failed to load: it has no texture.
+    private class FailedImage : IGameImage
+    {
+        public int ID => 0;
+        public int SpriteHalfWidth => 0;
+        public int SpriteWidth => 0;
+        public bool IsTextureReady => false;
+        public bool HasFailedToLoad => true;
+        public void CheckIfNeedsToLoad() { }
+        public Texture2D GetTexture() => null;
+    }
+
+    [Fact]
+    public void FarZoomIconDrawsWithoutBorderAndWithAnOverlayThatFailedToLoad()
+    {
+        TestGame.Start();
+        List<string> draws = Game.Instance.renderer.Draws;
+        GameImage image = Icon();
+        foreach (FarZoomIcon icon in new[] { FarZoomIcon.GetFarZoomIcon(Orange, null, image, null, 0), FarZoomIcon.GetFarZoomIcon(Orange, Border(), image, new FailedImage(), 0) })
+        {
+            icon.RenderGUI(0, 0, BorderColor.AI1);
+            Assert.Equal("gui image " + icon.BorderColorTexturesForGUI[(int)BorderColor.AI1].id + " at 0,0", draws.Last());
+            icon.Render(Game.Instance.renderer, 0, 0, BorderColor.AI1, 255, 0f, ColorMath.White, DrawLayer.Foreground);
+            Assert.StartsWith("image " + icon.BorderColorTexturesBase[(int)BorderColor.AI1].Image.id + " cell", draws.Last());
+        }
     }
 
     [Fact]
@@ -132,7 +159,7 @@ public class TextureTests
         Assert.NotSame(tinted, ZenmevelGUIContent.GetTextureByColorAndSideLength(Icon().Texture, Orange, 16));
         Assert.Null(ZenmevelGUIContent.GetTextureByColorAndSideLength(null, Orange, 16));
         Assert.Equal("RGBA(1, 0.5, 0, 0.4)", Px(tinted, 0, 0));
-        Assert.Equal("RGBA(1, 0.5, 0, 0.2)", Px(tinted, 3, 3));
+        Assert.Equal("RGBA(1, 0.5, 0, 0.2)", Px(tinted, 15, 15));
     }
 
     [Theory]
