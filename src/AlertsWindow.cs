@@ -84,7 +84,7 @@ public class AlertsWindow : AbstractZenmevelWindow
     {
         // These screens hide the window and leave the alert list untouched. The count check at the
         // end is also skipped here.
-        if (Game.Instance == null || Game.Instance.InLobby || Game.Instance.IsExportingUnitRelativeChart || Game.Instance.RunStatus == RunStatus.TitleScreen_N0 || ZenmevelGUIManager.Instance.GetHasOpenGameHUDSuppressingWindow())
+        if (Game.Instance == null || Game.Instance.InLobby || Game.Instance.IsExportingUnitRelativeChart || Game.Instance.RunStatus == RunStatus.TitleScreen || ZenmevelGUIManager.Instance.GetHasOpenGameHUDSuppressingWindow())
         {
             this.ShouldBeDrawnNextGUIFrame = false;
             return;

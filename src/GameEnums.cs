@@ -1,7 +1,7 @@
 public enum RunStatus
 {
     None,
-    TitleScreen_N0,
+    TitleScreen,
     GameStart,
     Running,
     Paused,
