@@ -56,11 +56,11 @@ public class AlertsWindow : AbstractZenmevelWindow
         {
             // Content objects come from a shared free pool and are filled in again every time an
             // item is drawn.
-            ZenmevelGUIContent temp = ZenmevelGUIContent.GetNextFree();
-            temp.Text = ItemToDisplay.Message;
-            temp.TextFont = ItemToDisplay.MessageFont;
-            temp.TextMainColor = ItemToDisplay.MessageColor;
-            return temp;
+            ZenmevelGUIContent content = ZenmevelGUIContent.GetNextFree();
+            content.Text = ItemToDisplay.Message;
+            content.TextFont = ItemToDisplay.MessageFont;
+            content.TextMainColor = ItemToDisplay.MessageColor;
+            return content;
         });
         this.buttonSet.SetItemMouseoverDelegate(delegate (IncomingWaveInfo Item)
         {
@@ -75,8 +75,8 @@ public class AlertsWindow : AbstractZenmevelWindow
         this.buttonSet.AlwaysShowScrollbar = false;
         this.buttonSet.CenterTextHorizontally = false;
 
-        this.buttonSet.SetGetGUIStyleForItemDelegate(delegate(IncomingWaveInfo a) {
-            return MainCameraLogic.Instance.CurrentSkin.customStyles[1];
+        this.buttonSet.SetGetGUIStyleForItemDelegate(delegate(IncomingWaveInfo Item) {
+            return MainCameraLogic.Instance.CurrentSkin.customStyles[(int)CustomGUIStyle.MskEdge];
         }); 
         this.SetFromControls();
     }
@@ -162,8 +162,8 @@ public class AlertsWindow : AbstractZenmevelWindow
                         {
                             for (int a = 0; a < fg.AssistingObjects.Count; a++)
                             {
-                                ForegroundObject cargoObject = fg.AssistingObjects[a];
-                                if (cargoObject.UnitData.Immutable.BuildAssistBoostRate <= Mat.Zero)
+                                ForegroundObject assistingObject = fg.AssistingObjects[a];
+                                if (assistingObject.UnitData.Immutable.BuildAssistBoostRate <= Mat.Zero)
                                     continue;
                                 skip = true;
                                 break;
@@ -271,7 +271,7 @@ public class AlertsWindow : AbstractZenmevelWindow
                 // Guards against dividing by zero. If the maximum health is 0, the alert reports
                 // 0%.
                 if (Game.Instance.EnemySwallowedMaxHealthSim > 0)
-                    percentHealth = (double)Game.Instance.EnemySwallowedHealthSim / (double)Game.Instance.EnemySwallowedMaxHealthSim * 100;
+                    percentHealth = (double)Game.Instance.EnemySwallowedHealthSim / Game.Instance.EnemySwallowedMaxHealthSim * 100;
                 
                 Game.Instance.incomingWaveInfo.Add(new IncomingWaveInfo(
                         Game.Instance.EnemySwallowedCountSim +
@@ -358,7 +358,7 @@ public class AlertsWindow : AbstractZenmevelWindow
                             Game.Instance.incomingWaveInfo.Add(new IncomingWaveInfo(Language.Warn_RebelColony1 + planet.Name + Language.Warn_RebelColony2 + timeLeft.ToMinutesString(),
                                 useImage, useBorderImage, planet.ControllingPlayer < 0 ? ColorMath.White : Game.Instance.players[planet.ControllingPlayer].Color, null, null, ColorMath.White, planet, ALLIED_ENEMY_SHIPS_GLOBAL));
                         else
-                            Game.Instance.incomingWaveInfo.Add(new IncomingWaveInfo(Language.Warn_RebelColony1 + planet.Name + Language.Warn_RebelColonyHealth2 + (((FInt)fg.Health / (FInt)fg.UnitData.MaxHealth) * 100).IntValue + "%",
+                            Game.Instance.incomingWaveInfo.Add(new IncomingWaveInfo(Language.Warn_RebelColony1 + planet.Name + Language.Warn_RebelColonyHealth2 + (((FInt)fg.Health / fg.UnitData.MaxHealth) * 100).IntValue + "%",
                                 useImage, useBorderImage, planet.ControllingPlayer < 0 ? ColorMath.White : Game.Instance.players[planet.ControllingPlayer].Color, null, null, ColorMath.White, planet, ALLIED_ENEMY_SHIPS_GLOBAL));
 
                     }
@@ -376,9 +376,9 @@ public class AlertsWindow : AbstractZenmevelWindow
                     bool stationOnPlanet = planet.OrbitalCommandStation != null && !(planet.OrbitalCommandStation.UnitData.Player.Type == PlayerType.AI);
                     if (!stationOnPlanet)
                     {
-                        foreach (Planet p2 in planet.LinkedPlanets)
+                        foreach (Planet linkedPlanet in planet.LinkedPlanets)
                         {
-                            if (p2.OrbitalCommandStation != null && p2.OrbitalCommandStation.UnitData.Player.Type != PlayerType.AI)
+                            if (linkedPlanet.OrbitalCommandStation != null && linkedPlanet.OrbitalCommandStation.UnitData.Player.Type != PlayerType.AI)
                             {
                                 stationOnPlanet = true;
                                 break;
@@ -473,9 +473,6 @@ public class AlertsWindow : AbstractZenmevelWindow
                         }
                     }
 
-                    int shipCount = wave.IsCrossPlanetAttack ? (int)wave.OverrideNumberOfShipsForCPA : wave.TotalShipsInWave;
-                    int arrivesIn = wave.GameSecondToEmerge - Game.Instance.GameSecond;
-
                     string alertText = wave.GetWaveAlertString();
 
                     IncomingWaveInfo info;
@@ -498,10 +495,10 @@ public class AlertsWindow : AbstractZenmevelWindow
             }
             // Insta-kill alerts stay up for 4 game seconds after the event and auto-spawn alerts
             // for 2. Both limits are clamped at 0 near the start of the game.
-            int awake = Game.Instance.GameSecond - 4;
-            if (awake < 0) awake = 0;
-            int awakeProgress = Game.Instance.GameSecond - 2;
-            if (awakeProgress < 0) awakeProgress = 0;
+            int instaKillAlertsSince = Game.Instance.GameSecond - 4;
+            if (instaKillAlertsSince < 0) instaKillAlertsSince = 0;
+            int autoSpawnAlertsSince = Game.Instance.GameSecond - 2;
+            if (autoSpawnAlertsSince < 0) autoSpawnAlertsSince = 0;
             for (int i = 0; i < Game.Instance.planets.Count; i++)
             {
                 Planet planet = Game.Instance.planets[i];
@@ -540,7 +537,7 @@ public class AlertsWindow : AbstractZenmevelWindow
                     }
                 }
 
-                if (planet.LocalPlayerLastInstaKilledNonSim >= awake)
+                if (planet.LocalPlayerLastInstaKilledNonSim >= instaKillAlertsSince)
                 {
                     ForegroundUnitType type = DatabaseContent.UnitTypes[(int)planet.LocalPlayerLastInstaKilledByTypeNonSim];
                     if (type != null)
@@ -571,7 +568,7 @@ public class AlertsWindow : AbstractZenmevelWindow
                     
                 }
 
-                if (planet.LocalPlayerLastAutoSpawnedNonSim >= awakeProgress)
+                if (planet.LocalPlayerLastAutoSpawnedNonSim >= autoSpawnAlertsSince)
                 {
                     ForegroundUnitType type = DatabaseContent.UnitTypes[(int)planet.LocalPlayerLastAutoSpawnTypeNonSim];
                     if (type != null)
