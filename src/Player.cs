@@ -71,8 +71,7 @@ public partial class Player {
             if (TargetPlanet == null) return;
 
 
-            int NumberToSpawn;
-            NumberToSpawn = DesiredNumber;
+            int NumberToSpawn = DesiredNumber;
             // The count is capped by the points left, and the points actually used are taken off
             // the caller's total through the ref parameter. With 5 points and 8 desired, 5 spawn
             // and 0 points remain.
@@ -89,11 +88,11 @@ public partial class Player {
             TargetPoint.X += (DeepSpaceDistanceUsed * Mat.Cos(AngleRadians)).IntValue;
             for (int i = 0; i < NumberToSpawn; i++)
             {
-                ForegroundObjectType Type = category.SubTypes[Game.Instance.GameRandomSim.Next(0, category.SubTypes.Count)];
+                ForegroundObjectType TypeToSpawn = category.SubTypes[Game.Instance.GameRandomSim.Next(0, category.SubTypes.Count)];
                 if (Game.Instance.IsGameHostNonSim)
                 {
                     GameCommand Command = GameCommand.Create(GameCommandType.AIBuyShip, false);
-                    Command.Fill(-1, (int)Type, 0, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
+                    Command.Fill(-1, (int)TypeToSpawn, 0, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
                     Game.Instance.RequestGameCommand(Command);
                 }
             }
@@ -104,8 +103,7 @@ public partial class Player {
         if (TargetPlanet == null) return;
 
 
-        int NumberToSpawn;
-        NumberToSpawn = DesiredNumber;
+        int NumberToSpawn = DesiredNumber;
         if (NumberToSpawn > PointsToSpend) NumberToSpawn = PointsToSpend;
         PointsToSpend = PointsToSpend - NumberToSpawn;
 
@@ -117,10 +115,10 @@ public partial class Player {
         for (int i = 0; i < NumberToSpawn; i++) {
             // Unlike SpawnMarauders, types are taken in turn rather than at random. With 3
             // subtypes and 5 spawns the order is 0, 1, 2, 0, 1.
-            ForegroundObjectType Type = category.SubTypes[i % category.SubTypes.Count];
+            ForegroundObjectType TypeToSpawn = category.SubTypes[i % category.SubTypes.Count];
             if (Game.Instance.IsGameHostNonSim) {
                 GameCommand Command = GameCommand.Create(GameCommandType.AIBuyShip, false);
-                Command.Fill(-1, (int)Type, 0, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
+                Command.Fill(-1, (int)TypeToSpawn, 0, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
                 Game.Instance.RequestGameCommand(Command);
             }
         }
@@ -150,7 +148,7 @@ public partial class Player {
         TargetPoint.X += (distance * Mat.Cos(AngleRadians)).IntValue;
         if (Game.Instance.IsGameHostNonSim) {
             GameCommand Command = GameCommand.Create(GameCommandType.AIBuyShip, false);
-            Command.Fill(-1, 562, 8, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
+            Command.Fill(-1, (int)ForegroundObjectType.MiningGolem, 8, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
             Game.Instance.RequestGameCommand(Command);
         }
     }
@@ -176,7 +174,7 @@ public partial class Player {
         TargetPoint.X += (distance * Mat.Cos(AngleRadians)).IntValue;
         if (Game.Instance.IsGameHostNonSim) {
             GameCommand Command = GameCommand.Create(GameCommandType.AIBuyShip, false);
-            Command.Fill(-1, 566, 0, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
+            Command.Fill(-1, (int)ForegroundObjectType.RebelColony, 0, TargetPlanet.PlanetNumber, TargetPoint.X, TargetPoint.Y, -97);
             Game.Instance.RequestGameCommand(Command);
         }
     }
@@ -187,8 +185,8 @@ public partial class Player {
 
         // Every per-second metal figure is zeroed before the event, so the values read afterwards
         // hold only this event's gathering.
-        foreach (ForegroundObject HumanBuildQueue in Repairers) {
-            HumanBuildQueue.PerSecondMetalGathered = Mat.Zero;
+        foreach (ForegroundObject Repairer in Repairers) {
+            Repairer.PerSecondMetalGathered = Mat.Zero;
         }
 
 
@@ -208,12 +206,12 @@ public partial class Player {
         }
 
 
-        foreach (ForegroundObject Drone in HumanBuildQueues) {
-            Drone.PerSecondMetalGathered = Mat.Zero;
+        foreach (ForegroundObject HumanBuildQueue in HumanBuildQueues) {
+            HumanBuildQueue.PerSecondMetalGathered = Mat.Zero;
 
-            if (Drone.AssistingObjects != null) {
-                for (int j = 0; j < Drone.AssistingObjects.Count; j++) {
-                    ForegroundObject AssistingObject = Drone.AssistingObjects[j];
+            if (HumanBuildQueue.AssistingObjects != null) {
+                for (int j = 0; j < HumanBuildQueue.AssistingObjects.Count; j++) {
+                    ForegroundObject AssistingObject = HumanBuildQueue.AssistingObjects[j];
                     AssistingObject.PerSecondMetalGathered = Mat.Zero;
                 }
             }
