@@ -193,6 +193,6 @@ public class FarZoomIcon {
 			return;
 		
 		GameImage image = this.BorderColorTexturesForGUI[(int)BorderColor];
-		Game.Instance.renderer.DrawGUIImage(image, (float)X, (float)Y);
+		Game.Instance.renderer.DrawGUIImage(image, X, Y);
 	}
 }

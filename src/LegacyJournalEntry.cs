@@ -35,11 +35,11 @@ public class LegacyJournalEntry {
 		// Four fields are needed because the string always ends with a separator after the game
 		// second.
 		if ( Bits.Length > 3 ) {
-			LegacyJournalEntryType EntityType = (LegacyJournalEntryType)Convert.ToInt32( Bits[0] );
-			string EntityTitle = Bits[1];
-			string EntityText = ReverseSanitizationProcess( Bits[2] );
-			int EntityGameSecondCreated = Convert.ToInt32( Bits[3] );
-			Entry = new LegacyJournalEntry( EntityType, EntityTitle, EntityText, EntityGameSecondCreated );
+			LegacyJournalEntryType EntryType = (LegacyJournalEntryType)Convert.ToInt32( Bits[0] );
+			string EntryTitle = Bits[1];
+			string EntryText = ReverseSanitizationProcess( Bits[2] );
+			int EntryGameSecondCreated = Convert.ToInt32( Bits[3] );
+			Entry = new LegacyJournalEntry( EntryType, EntryTitle, EntryText, EntryGameSecondCreated );
 		}
 		return Entry;
 	}

@@ -195,7 +195,7 @@ public class LobbyAIPlayerControlSet
 		);
 		PlayerAIDifficultySelect.AmountToAddToPopupWidth = 50;
 
-		PlayerColorSelect = ParentWindow.AddSingleSelect<Color>( 25, 26, Player.AvailableColors, (Color a, Color b ) =>
+		PlayerColorSelect = ParentWindow.AddSingleSelect<Color>( 25, 26, Player.AvailableColors, (Color Item, Color OldItem ) =>
 		{
 			HandleChangeToAIPlayer();
 		}, (Color Item, bool IsForExpandedList ) =>

@@ -68,7 +68,7 @@ public class MessagesWindow : AbstractZenmevelWindow
         this.buttonSet.AlwaysShowScrollbar = true;
 
         this.buttonSet.CenterTextHorizontally = false;
-        this.buttonSet.SetGetGUIStyleForItemDelegate(delegate(TextLine a)
+        this.buttonSet.SetGetGUIStyleForItemDelegate(delegate(TextLine Item)
         {
             return MainCameraLogic.Instance.CurrentSkin.customStyles[(int)CustomGUIStyle.MskEdge];
         });
@@ -221,7 +221,7 @@ public class MessagesWindow : AbstractZenmevelWindow
         this.SetFromControls();
         // Anchored 10px from the right edge with its bottom at y = 175 (190 - 15), so a taller
         // panel grows upward.
-        this.SetPosition(Game.Instance.ActualWidth - this.Bounds.width - 10.0f, (float)190f - this.Bounds.height - 15.0f);
+        this.SetPosition(Game.Instance.ActualWidth - this.Bounds.width - 10.0f, 190f - this.Bounds.height - 15.0f);
 
 
         this.buttonSet.SetItems(MessagesWindow.messageTextLines);
