@@ -43,12 +43,12 @@ public class LoadGameMenu : AbstractZenmevelWindow
         // entry.
         this.saveGameToggleSet = this.AddButtonFileDataSet(800, 400, ZenmevelSize.Create(400, 20), null, delegate(ZenmevelButtonFileDataSet.FileData Item, bool IsDoubleClick)
         {
-            bool shouldShowPopup = ZenmevelMouseInput.NonGUIInstance.ForGUI_GetClickType() == ClickType.Left
+            bool isLeftDoubleClick = ZenmevelMouseInput.NonGUIInstance.ForGUI_GetClickType() == ClickType.Left
                                 && IsDoubleClick;
             
             // A left double-click loads at once, but only when at most one save is selected, so a
             // double-click inside a multi-selection doesn't load an arbitrary entry.
-            if (shouldShowPopup && this.saveGameToggleSet.SelectedItemCount <= 1)
+            if (isLeftDoubleClick && this.saveGameToggleSet.SelectedItemCount <= 1)
             {
                 this.saveGameToggleSet.AddSelectedItem(Item);
 
@@ -70,7 +70,7 @@ public class LoadGameMenu : AbstractZenmevelWindow
         this.BeginRow();
 
         // Spacer that right-aligns the button row: list width minus the widths of the buttons and
-        // gaps that follow. With a 400-wide list this comes out negative (400 - 720 = -320).
+        // gaps that follow. With the 800-wide list this comes out at 100 (800 - 700).
         this.AddLabel((int)this.saveGameToggleSet.childBounds.width - 120 - 20 - 100 - 20 - 100 - 20 - 140 - 20 - 20 - 140, 20, "");
 
         this.dumpButton = this.AddButton(120, 26, Language.Current.GetValue("Dump"), delegate()
