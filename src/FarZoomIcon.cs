@@ -96,7 +96,7 @@ public class FarZoomIcon {
 			this.iconMaskTexture = ColorMath.CreateTextureColorMask( this.IconImage.GetTexture(), IconColor, false );
 		}
 		
-		int WhichY = 0;
+		int WhichCell = 0;
 		int OffsetX = 0;
 		// Cells are filled from the top row down. Cell height uses the icon width, so icons are
 		// assumed to be square.
@@ -107,10 +107,10 @@ public class FarZoomIcon {
 		for ( BorderColor CurrentBorder = BorderColor.Border; (int)CurrentBorder < 14; CurrentBorder++ ) {
 			if ( Border == CurrentBorder ) {//we just need one
 				this.CombineInner( CurrentBorder, OffsetX, YFromBottom );
-				this.BorderColorTexturesBase[ (int)CurrentBorder ] = new GameImageIndexer( ImageBeingIndexed, MyWidth, WhichY );
+				this.BorderColorTexturesBase[ (int)CurrentBorder ] = new GameImageIndexer( ImageBeingIndexed, MyWidth, WhichCell );
 			}
 			
-			WhichY++;
+			WhichCell++;
 
 			CheckForChangeRow++;
 			OffsetX += MyWidth;
