@@ -54,8 +54,7 @@ public class AlertsWindow : AbstractZenmevelWindow
             }
         }, delegate(IncomingWaveInfo ItemToDisplay)
         {
-            // Content objects come from a shared free pool and are filled in again every time an
-            // item is drawn.
+            // A fresh content object is filled in every time an item is drawn.
             ZenmevelGUIContent content = ZenmevelGUIContent.GetNextFree();
             content.Text = ItemToDisplay.Message;
             content.TextFont = ItemToDisplay.MessageFont;
